@@ -1,0 +1,73 @@
+using System;
+using System.Web;
+using EAD_Proj1a.Models;
+using Microsoft.Web.Infrastructure.DynamicModuleHelper;
+using Ninject;
+using Ninject.Web.Common;
+
+[assembly: WebActivatorEx.PreApplicationStartMethod(typeof(EAD_Proj1a.App_Start.NinjectWebCommon), "Start")]
+[assembly: WebActivatorEx.ApplicationShutdownMethodAttribute(typeof(EAD_Proj1a.App_Start.NinjectWebCommon), "Stop")]
+
+namespace EAD_Proj1a.App_Start
+{
+    /// <summary>
+    /// Starts and stops the Ninject kernel.
+    /// </summary>
+    public static class NinjectWebCommon 
+    {
+        /// <summary>
+        /// Contains the Ninject bootstrapper class.
+        /// </summary>
+        private static readonly Bootstrapper bootstrapper = new Bootstrapper();
+
+        /// <summary>
+        /// Starts the Ninject kernel. This method registers both modules and the Ninject kernel.
+        /// </summary>
+        public static void Start() 
+        {
+            DynamicModuleUtility.RegisterModule(typeof(OnePerRequestHttpModule));
+            DynamicModuleUtility.RegisterModule(typeof(NinjectHttpModule));
+            bootstrapper.Initialize(CreateKernel);
+        }
+        
+        /// <summary>
+        /// Stops the Ninject kernel.
+        /// </summary>
+        public static void Stop()
+        {
+            bootstrapper.ShutDown();
+        }
+        
+        /// <summary>
+        /// Creates the kernel that will manage your application.
+        /// </summary>
+        /// <returns>The created kernel.</returns>
+        private static IKernel CreateKernel()
+        {
+            var kernel = new StandardKernel();
+            try
+            {
+                kernel.Bind<Func<IKernel>>().ToMethod(ctx => () => new Bootstrapper().Kernel);
+                kernel.Bind<IHttpModule>().To<HttpApplicationInitializationHttpModule>();
+                RegisterServices(kernel);
+                return kernel;
+            }
+            catch
+            {
+                kernel.Dispose();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Load your modules or register your services here!
+        /// </summary>
+        /// <param name="kernel">The kernel.</param>
+        private static void RegisterServices(IKernel kernel)
+        {
+             kernel.Bind<IHome>().To<HomeI>();
+             kernel.Bind<IAdmin>().To<AdminI>();
+
+        }        
+    }
+}

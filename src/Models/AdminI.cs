@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+
+
+namespace EAD_Proj1a.Models
+{
+    public class AdminI : IAdmin
+    {
+        public List<User> viewUsersI()
+        {
+            List<User> uL = new List<User>();
+            uL = null;
+            using (myDBEntities DB = new myDBEntities())
+            {
+                List<User> sgL = DB.Users.Where(x => x.Id > 0).ToList();
+                uL = sgL;
+            }
+            return uL;
+        }
+
+        public List<Song> viewSongsI()
+        {
+            List<Song> sL = new List<Song>();
+            sL = null;
+            using (myDBEntities DB = new myDBEntities())
+            {
+                List<Song> sgL = DB.Songs.Where(x => x.Id > 0).ToList();
+                sL = sgL;
+            }
+            return sL;
+        }
+
+        public Admin adminSignInI(Admin ad)
+        {
+            using (myDBEntities DB = new myDBEntities())
+            {
+                List<Admin> AList = DB.Admins.Where(x => x.Username.Equals(ad.Username) && x.Password.Equals(ad.Password)).ToList();
+                if (AList.Count() > 0)
+                {
+                    return AList.ElementAt(0);
+                }
+                else
+                {
+                    return null;
+                }
+
+            }
+        }
+
+
+        public void adminAccSignUpI(Admin ad)
+        {
+            using (myDBEntities DB = new myDBEntities())
+            {
+                DB.Admins.Add(ad);
+                DB.SaveChanges();
+            }
+        }
+
+        public void uploadSongI(Song sg)
+        {
+            using (myDBEntities DB = new myDBEntities())
+            {
+                DB.Songs.Add(sg);
+                DB.SaveChanges();
+            }
+        }
+
+        public Boolean checkUName(string uN)
+        {
+            using (myDBEntities DB = new myDBEntities())
+            {
+                List<Admin> sigU = DB.Admins.Where(x => x.Username.Equals(uN)).ToList();
+                if (sigU.Count() > 0)
+                {
+                    return false;
+                }
+                else
+                {
+                    return true;
+                }
+            }
+        }
+
+        public User searchU(String uN)
+        {
+            using (myDBEntities DB = new myDBEntities())
+            {
+                List<User> sigU = DB.Users.Where(x => x.Name.Equals(uN)).ToList();
+                if (sigU.Count() > 0)
+                {
+                    return sigU.ElementAt(0);
+                }
+                else
+                {
+                    return null;
+                }
+            }
+        }
+
+        public List<Song> searchS(String UserName)
+        {
+            using (myDBEntities DB = new myDBEntities())
+            {
+                List<Song> pL = DB.Songs.Where(x => x.SongName.Equals(UserName) || x.Singer.Equals(UserName) || x.AlbumMovie.Equals(UserName) || x.Artist.Equals(UserName)).ToList();
+                if (pL.Count() > 0)
+                {
+                    return pL;
+                }
+                else
+                {
+                    return null;
+                }
+            }
+        }
+
+
+
+    }
+}
