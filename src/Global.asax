@@ -1,0 +1,1 @@
+<%@ Application Inherits="EAD_Proj1a.MvcApplication" Language="C#" %>
