@@ -26,6 +26,29 @@ namespace EAD_Proj1a.Tests
             return await Ended(await Client.PostAsync(url, new FormUrlEncodedContent(form)));
         }
 
+        // Posts the fields and the files (a name and its bytes, in that order) as a multipart form.
+        public async Task<(string Page, string Text)> PostFiles(string url, string[] fields, params (string Name, byte[] Bytes)[] files)
+        {
+            var form = new MultipartFormDataContent();
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                form.Add(new StringContent(fields[i + 1]), fields[i]);
+            }
+            foreach (var file in files)
+            {
+                form.Add(new ByteArrayContent(file.Bytes), "file", file.Name);
+            }
+            return await Ended(await Client.PostAsync(url, form));
+        }
+
+        // Uploads a song as the admin does, named after its fields and with those fields as its bytes.
+        public Task<(string Page, string Text)> UploadSong(string name, string singer, string album, string artist)
+        {
+            var bytes = System.Text.Encoding.UTF8.GetBytes(name + singer + album + artist);
+            return PostFiles("/Admin/adminUploadSongs", new[] { "name", name, "singer", singer, "album", album, "artist", artist },
+                (name + ".mp3", bytes), (name + ".png", bytes));
+        }
+
         public static async Task<(string Page, string Text)> Ended(HttpResponseMessage response)
         {
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
