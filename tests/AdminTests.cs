@@ -45,7 +45,7 @@ namespace EAD_Proj1a.Tests
         public async Task UsersAreListedAndSearchedByName()
         {
             var name = Site.Unique("user");
-            await site.PostFiles("/Home/userSignUp", new[] { "name", name, "email", name + "@mail", "password", "pw" }, (name + ".png", new byte[] { 1 }));
+            await site.SignUp(name);
             Assert.Contains(name + "@mail", await site.Get("/Admin/ViewUsers"));
             var user = JsonDocument.Parse(await site.Get("/Admin/searchUser?UserName=" + name)).RootElement;
             Assert.Equal(name + "@mail", user.GetProperty("Email").GetString());

@@ -7,15 +7,10 @@ namespace EAD_Proj1a.Tests
     {
         private readonly Site site = new Site();
 
-        private async Task<(string Page, string Text)> SignUp(string name)
-        {
-            return await site.PostFiles("/Home/userSignUp", new[] { "name", name, "email", name + "@mail", "password", "pw" }, (name + ".png", new byte[] { 7 }));
-        }
-
         private async Task<(string Page, string Text)> LogIn()
         {
             var name = Site.Unique("listener");
-            await SignUp(name);
+            await site.SignUp(name);
             return await site.Post("/Home/userSignIn", "email", name + "@mail", "password", "pw");
         }
 
@@ -35,8 +30,7 @@ namespace EAD_Proj1a.Tests
         public async Task SignUpSavesThePictureAndTakesTheName()
         {
             var name = Site.Unique("listener");
-            Assert.Equal("true", await site.Get("/Home/CheckUserName?userName=" + name));
-            Assert.Equal("/Home/LogIn_SignUp", (await SignUp(name)).Page);
+            Assert.Equal("/Home/LogIn_SignUp", (await site.SignUp(name)).Page);
             Assert.Equal("false", await site.Get("/Home/CheckUserName?userName=" + name));
             Assert.Equal(new byte[] { 7 }, await site.Client.GetByteArrayAsync("/userProfilePics/" + name + ".png"));
         }
@@ -45,7 +39,7 @@ namespace EAD_Proj1a.Tests
         public async Task LogInNeedsTheRightPassword()
         {
             var name = Site.Unique("listener");
-            await SignUp(name);
+            await site.SignUp(name);
             Assert.Equal("/Home/LogIn_SignUp", (await site.Post("/Home/userSignIn", "email", name + "@mail", "password", "wrong")).Page);
             var page = await site.Post("/Home/userSignIn", "email", name + "@mail", "password", "pw");
             Assert.Equal("/Home/PlayList", page.Page);

@@ -49,6 +49,12 @@ namespace EAD_Proj1a.Tests
                 (name + ".mp3", bytes), (name + ".png", bytes));
         }
 
+        // Signs a listener up as the SignUp page does, with the email name@mail, the password pw and a picture.
+        public Task<(string Page, string Text)> SignUp(string name)
+        {
+            return PostFiles("/Home/userSignUp", new[] { "name", name, "email", name + "@mail", "password", "pw" }, (name + ".png", new byte[] { 7 }));
+        }
+
         public static async Task<(string Page, string Text)> Ended(HttpResponseMessage response)
         {
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
