@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text.Json;
 using Xunit;
 
@@ -23,6 +24,7 @@ namespace EAD_Proj1a.Tests
             await site.Post("/Admin/adminAccSignUp", "Username", name, "Password", "pw");
             Assert.Equal("/Admin/AdminLogIn_SignUp", (await site.Post("/Admin/adminSignIn", "Username", name, "Password", "wrong")).Page);
             Assert.Equal("/Admin/UploadSongs", (await site.Post("/Admin/adminSignIn", "Username", name, "Password", "pw")).Page);
+            Assert.Equal(68, Site.Select("SELECT \"Password\" FROM \"Admins\" WHERE \"Username\" = :'name'", name).Length); // a salted hash
         }
 
         [Fact]
@@ -35,10 +37,20 @@ namespace EAD_Proj1a.Tests
         public async Task UploadedSongIsSavedListedAndPlayed()
         {
             var name = Site.Unique("song");
+            Assert.Equal("/Admin/AdminLogIn_SignUp", (await site.UploadSong(name, "singer", "album", "artist")).Page);
+            await site.AdminSignIn();
             Assert.Equal("/Admin/UploadSongs", (await site.UploadSong(name, "singer", "album", "artist")).Page);
-            Assert.Contains("<audio controls src=\"/Songs/" + name + ".mp3\">", await site.Get("/Admin/ViewSongs"));
-            Assert.Equal(name + "singeralbumartist", await site.Get("/Songs/" + name + ".mp3"));
-            Assert.Equal(name + "singeralbumartist", await site.Get("/SongsImages/" + name + ".png"));
+            await site.UploadSong(name, "other singer", "album", "artist");
+            var songs = JsonDocument.Parse(await site.Get("/Admin/searchSong?UserName=" + name)).RootElement;
+            Assert.Equal(2, songs.GetArrayLength());
+            foreach (var song in songs.EnumerateArray())
+            {
+                Assert.Contains("<audio controls src=\"" + song.GetProperty("SongPath").GetString() + "\">", await site.Get("/Admin/ViewSongs"));
+                Assert.Equal(name + song.GetProperty("Singer").GetString() + "albumartist", await site.Get(song.GetProperty("SongPath").GetString()));
+                Assert.Equal(name + song.GetProperty("Singer").GetString() + "albumartist", await site.Get(song.GetProperty("ImagePath").GetString()));
+            }
+            var page = Site.Form(new[] { "name", name }, (name + ".aspx", new byte[] { 7 }), (name + ".png", new byte[] { 7 }));
+            Assert.Equal(HttpStatusCode.UnsupportedMediaType, (await site.Client.PostAsync("/Admin/adminUploadSongs", page)).StatusCode);
         }
 
         [Fact]
@@ -46,9 +58,13 @@ namespace EAD_Proj1a.Tests
         {
             var name = Site.Unique("user");
             await site.SignUp(name);
+            Assert.Equal("/Admin/AdminLogIn_SignUp", (await Site.Ended(await site.Client.GetAsync("/Admin/ViewUsers"))).Page);
+            Assert.Equal(HttpStatusCode.Forbidden, (await site.Client.GetAsync("/Admin/searchUser?UserName=" + name)).StatusCode);
+            await site.AdminSignIn();
             Assert.Contains(name + "@mail", await site.Get("/Admin/ViewUsers"));
             var user = JsonDocument.Parse(await site.Get("/Admin/searchUser?UserName=" + name)).RootElement;
             Assert.Equal(name + "@mail", user.GetProperty("Email").GetString());
+            Assert.Equal(JsonValueKind.Null, user.GetProperty("Password").ValueKind);
             Assert.Equal(0, JsonDocument.Parse(await site.Get("/Admin/searchUser?UserName=" + Site.Unique("nobody"))).RootElement.GetProperty("Id").GetInt32());
         }
 
@@ -59,6 +75,7 @@ namespace EAD_Proj1a.Tests
             var singer = Site.Unique("singer");
             var album = Site.Unique("album");
             var artist = Site.Unique("artist");
+            await site.AdminSignIn();
             await site.UploadSong(name, singer, album, artist);
             foreach (var field in new[] { name, singer, album, artist })
             {

@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text.Json;
 using Xunit;
 
@@ -16,6 +17,7 @@ namespace EAD_Proj1a.Tests
 
         private async Task<int> Upload(string name, string singer = "singer", string album = "album")
         {
+            await site.AdminSignIn();
             await site.UploadSong(name, singer, album, "artist");
             return JsonDocument.Parse(await site.Get("/Admin/searchSong?UserName=" + name)).RootElement[0].GetProperty("Id").GetInt32();
         }
@@ -30,9 +32,18 @@ namespace EAD_Proj1a.Tests
         public async Task SignUpSavesThePictureAndTakesTheName()
         {
             var name = Site.Unique("listener");
+            var other = Site.Unique("listener");
             Assert.Equal("/Home/LogIn_SignUp", (await site.SignUp(name)).Page);
+            await site.SignUp(other, 8);
             Assert.Equal("false", await site.Get("/Home/CheckUserName?userName=" + name));
-            Assert.Equal(new byte[] { 7 }, await site.Client.GetByteArrayAsync("/userProfilePics/" + name + ".png"));
+            await site.AdminSignIn();
+            foreach (var (user, pixel) in new[] { (name, 7), (other, 8) })
+            {
+                var picture = JsonDocument.Parse(await site.Get("/Admin/searchUser?UserName=" + user)).RootElement.GetProperty("ProfilePic").GetString();
+                Assert.Equal(new[] { (byte)pixel }, await site.Client.GetByteArrayAsync(picture));
+            }
+            var page = Site.Form(new[] { "name", Site.Unique("listener"), "email", "page@mail", "password", "pw" }, ("picture.aspx", new byte[] { 7 }));
+            Assert.Equal(HttpStatusCode.UnsupportedMediaType, (await site.Client.PostAsync("/Home/userSignUp", page)).StatusCode);
         }
 
         [Fact]
@@ -44,6 +55,7 @@ namespace EAD_Proj1a.Tests
             var page = await site.Post("/Home/userSignIn", "email", name + "@mail", "password", "pw");
             Assert.Equal("/Home/PlayList", page.Page);
             Assert.Contains("<title>" + name + "</title>", page.Text);
+            Assert.Equal(68, Site.Select("SELECT \"Password\" FROM \"Users\" WHERE \"Name\" = :'name'", name).Length); // a salted hash
         }
 
         [Fact]
@@ -54,7 +66,7 @@ namespace EAD_Proj1a.Tests
             await LogIn();
             var page = await site.Post("/Home/searchSong", "songName", name.Substring(2));
             Assert.Equal("/Home/PlaySong", page.Page);
-            Assert.Contains("src=\"/Songs/" + name + ".mp3\"", page.Text);
+            Assert.Contains("> " + name + ", singer", page.Text);
         }
 
         [Fact]
@@ -81,6 +93,8 @@ namespace EAD_Proj1a.Tests
             var removed = Site.Unique("song");
             var keptId = await Upload(kept);
             var removedId = await Upload(removed);
+            Assert.Equal("/Home/LogIn_SignUp", (await site.Post("/Home/addToPlayList", "id", keptId.ToString())).Page);
+            Assert.Equal("/Home/LogIn_SignUp", (await site.Post("/Home/viewPListfunc")).Page);
             await LogIn();
             Assert.Equal("/Home/PlayList", (await site.Post("/Home/addToPlayList", "id", keptId.ToString())).Page);
             await site.Post("/Home/addToPlayList", "id", removedId.ToString());

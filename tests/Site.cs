@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Net;
 using Xunit;
 
@@ -29,6 +30,11 @@ namespace EAD_Proj1a.Tests
         // Posts the fields and the files (a name and its bytes, in that order) as a multipart form.
         public async Task<(string Page, string Text)> PostFiles(string url, string[] fields, params (string Name, byte[] Bytes)[] files)
         {
+            return await Ended(await Client.PostAsync(url, Form(fields, files)));
+        }
+
+        public static MultipartFormDataContent Form(string[] fields, params (string Name, byte[] Bytes)[] files)
+        {
             var form = new MultipartFormDataContent();
             for (int i = 0; i < fields.Length; i += 2)
             {
@@ -38,7 +44,15 @@ namespace EAD_Proj1a.Tests
             {
                 form.Add(new ByteArrayContent(file.Bytes), "file", file.Name);
             }
-            return await Ended(await Client.PostAsync(url, form));
+            return form;
+        }
+
+        // Signs up a new admin and signs in as them, as the admin pages need.
+        public async Task AdminSignIn()
+        {
+            var name = Unique("admin");
+            await Post("/Admin/adminAccSignUp", "Username", name, "Password", "pw");
+            await Post("/Admin/adminSignIn", "Username", name, "Password", "pw");
         }
 
         // Uploads a song as the admin does, named after its fields and with those fields as its bytes.
@@ -50,9 +64,22 @@ namespace EAD_Proj1a.Tests
         }
 
         // Signs a listener up as the SignUp page does, with the email name@mail, the password pw and a picture.
-        public Task<(string Page, string Text)> SignUp(string name)
+        public Task<(string Page, string Text)> SignUp(string name, byte picturePixel = 7)
         {
-            return PostFiles("/Home/userSignUp", new[] { "name", name, "email", name + "@mail", "password", "pw" }, (name + ".png", new byte[] { 7 }));
+            return PostFiles("/Home/userSignUp", new[] { "name", name, "email", name + "@mail", "password", "pw" }, ("picture.png", new byte[] { picturePixel }));
+        }
+
+        // Answers what the query selects from the site's database, with :'name' standing for the name.
+        public static string Select(string query, string name)
+        {
+            var psql = Process.Start(new ProcessStartInfo("psql", new[] { "-qtAX", "-v", "name=" + name, "postgresql://ead_proj1a:ead_proj1a@127.0.0.1/ead_proj1a" })
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            });
+            psql.StandardInput.WriteLine(query);
+            psql.StandardInput.Close();
+            return psql.StandardOutput.ReadToEnd().Trim();
         }
 
         public static async Task<(string Page, string Text)> Ended(HttpResponseMessage response)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net;
 using System.Web;
 using System.Web.Mvc;
 using EAD_Proj1a.Models;
@@ -11,6 +13,8 @@ namespace EAD_Proj1a.Controllers
     {
         private IAdmin iA;
         myDBEntities db = new myDBEntities();
+        static readonly string[] songTypes = { ".mp3", ".wav", ".ogg", ".oga", ".m4a", ".aac", ".flac", ".opus", ".webm" };
+        static readonly string[] imageTypes = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" };
 
         public AdminController(IAdmin ia)
         {
@@ -30,11 +34,19 @@ namespace EAD_Proj1a.Controllers
 
         public ActionResult UploadSongs()
         {
+            if (Session["adminIn"] == null)
+            {
+                return RedirectToAction("AdminLogIn_SignUp");
+            }
             return View();
         }
 
         public ActionResult ViewUsers()
         {
+            if (Session["adminIn"] == null)
+            {
+                return RedirectToAction("AdminLogIn_SignUp");
+            }
             List<User> uL = iA.viewUsersI();
             ViewBag.UsersList = uL;
             return View();
@@ -43,6 +55,10 @@ namespace EAD_Proj1a.Controllers
 
         public ActionResult ViewSongs()
         {
+            if (Session["adminIn"] == null)
+            {
+                return RedirectToAction("AdminLogIn_SignUp");
+            }
             List<Song> sL = iA.viewSongsI();
             ViewBag.SongsList = sL;
             return View();
@@ -86,16 +102,24 @@ namespace EAD_Proj1a.Controllers
         [HttpPost]
         public ActionResult adminUploadSongs()
         {
+            if (Session["adminIn"] == null)
+            {
+                return RedirectToAction("AdminLogIn_SignUp");
+            }
+            if (!songTypes.Contains(Path.GetExtension(Request.Files[0].FileName).ToLower()) || !imageTypes.Contains(Path.GetExtension(Request.Files[1].FileName).ToLower()))
+            {
+                return new HttpStatusCodeResult(HttpStatusCode.UnsupportedMediaType);
+            }
             string songName = Request["name"];
             string singerName = Request["singer"];
             string albumName = Request["album"];
             string artistName = Request["artist"];
             HttpPostedFileBase hc = Request.Files[0];
-            string songFileName = Path.GetFileName(hc.FileName);
+            string songFileName = Guid.NewGuid() + Path.GetExtension(hc.FileName);
             hc.SaveAs(Server.MapPath("~/Songs/" + songFileName));
             String a1 = "/Songs/" + songFileName;
             HttpPostedFileBase hc2 = Request.Files[1];
-            string imageFileName = Path.GetFileName(hc2.FileName);
+            string imageFileName = Guid.NewGuid() + Path.GetExtension(hc2.FileName);
             hc2.SaveAs(Server.MapPath("~/SongsImages/" + imageFileName));
             String a2 = "/SongsImages/" + imageFileName;
             Song s = new Song();
@@ -118,8 +142,12 @@ namespace EAD_Proj1a.Controllers
             return Json(flag, JsonRequestBehavior.AllowGet);
         }
 
-        public JsonResult searchUser(String UserName) //parameter name == argument in json input 
+        public ActionResult searchUser(String UserName) //parameter name == argument in json input 
         {
+            if (Session["adminIn"] == null)
+            {
+                return new HttpStatusCodeResult(HttpStatusCode.Forbidden);
+            }
             String t2 = Request["tB1"];
             User sL = iA.searchU(UserName);
             if (sL == null)
@@ -127,12 +155,17 @@ namespace EAD_Proj1a.Controllers
                 sL = new User();
                 sL.Id = 0;
             }
+            sL.Password = null;
             return Json(sL, JsonRequestBehavior.AllowGet);
         }
 
         
-        public JsonResult searchSong(String UserName) //parameter name == argument in json input 
+        public ActionResult searchSong(String UserName) //parameter name == argument in json input 
         {
+            if (Session["adminIn"] == null)
+            {
+                return new HttpStatusCodeResult(HttpStatusCode.Forbidden);
+            }
             List<Song> sL = iA.searchS(UserName);
             if (sL == null)
             {

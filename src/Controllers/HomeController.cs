@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net;
 using System.Web;
 using System.Web.Mvc;
 using EAD_Proj1a.Models;
@@ -11,6 +13,7 @@ namespace EAD_Proj1a.Controllers
     {
         private IHome iH;
         myDBEntities db = new myDBEntities();
+        static readonly string[] imageTypes = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" };
 
         public HomeController(IHome ih)
         {
@@ -25,6 +28,10 @@ namespace EAD_Proj1a.Controllers
 
         public ActionResult PlayList()
         {
+            if (Session["userIn"] == null)
+            {
+                return RedirectToAction("../Home/LogIn_SignUp/");
+            }
             User u1 = (User)Session["userIn"];
             ViewBag.ur = u1;
             return View();
@@ -47,6 +54,10 @@ namespace EAD_Proj1a.Controllers
 
         public ActionResult ViewPList()
         {
+            if (Session["userIn"] == null)
+            {
+                return RedirectToAction("../Home/LogIn_SignUp/");
+            }
             List<Song> sL = (List<Song>)Session["uIn_playList"];
             ViewBag.sL = sL;
             
@@ -55,6 +66,10 @@ namespace EAD_Proj1a.Controllers
 
         public ActionResult PlaySong()
         {
+            if (Session["userIn"] == null)
+            {
+                return RedirectToAction("../Home/LogIn_SignUp/");
+            }
             List<Song> sL = (List<Song>)Session["songsList"];
             ViewBag.sL = sL;
        
@@ -98,7 +113,11 @@ namespace EAD_Proj1a.Controllers
             string p1 = Request["password"];
 
             HttpPostedFileBase hc = Request.Files[0];
-            string picName = Path.GetFileName(hc.FileName);
+            string picName = Guid.NewGuid() + Path.GetExtension(hc.FileName);
+            if (!imageTypes.Contains(Path.GetExtension(picName).ToLower()))
+            {
+                return new HttpStatusCodeResult(HttpStatusCode.UnsupportedMediaType);
+            }
             hc.SaveAs(Server.MapPath("~/userProfilePics/" + picName));
             String a1 = "/userProfilePics/" + picName;
 
@@ -152,6 +171,10 @@ namespace EAD_Proj1a.Controllers
         [HttpPost]
         public ActionResult viewPListfunc()
         {
+            if (Session["userIn"] == null)
+            {
+                return RedirectToAction("../Home/LogIn_SignUp/");
+            }
             User u1 = (User)Session["userIn"];
             List<Song> sL = iH.viewListFuncI(u1);
             Session["uIn_playList"] = sL;
@@ -169,6 +192,10 @@ namespace EAD_Proj1a.Controllers
         [HttpPost]
         public ActionResult addToPlayList(int id)
         {
+            if (Session["userIn"] == null)
+            {
+                return RedirectToAction("../Home/LogIn_SignUp/");
+            }
             PlayList p = new PlayList();
             p.userID = ((User)Session["userIn"]).Id;
             p.songID = id;
@@ -179,6 +206,10 @@ namespace EAD_Proj1a.Controllers
         [HttpPost]
         public ActionResult removeFromPlayList(int id)
         {
+            if (Session["userIn"] == null)
+            {
+                return RedirectToAction("../Home/LogIn_SignUp/");
+            }
             int uId = ((User)Session["userIn"]).Id;
             iH.removeFromPlayListI(id, uId);
             return RedirectToAction("../Home/PlayList/");

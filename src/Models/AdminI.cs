@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using System.Web.Helpers;
 
 
 namespace EAD_Proj1a.Models
@@ -36,7 +37,7 @@ namespace EAD_Proj1a.Models
         {
             using (myDBEntities DB = new myDBEntities())
             {
-                List<Admin> AList = DB.Admins.Where(x => x.Username.Equals(ad.Username) && x.Password.Equals(ad.Password)).ToList();
+                List<Admin> AList = DB.Admins.Where(x => x.Username.Equals(ad.Username)).ToList().Where(x => Crypto.VerifyHashedPassword(x.Password, ad.Password)).ToList();
                 if (AList.Count() > 0)
                 {
                     return AList.ElementAt(0);
@@ -54,6 +55,7 @@ namespace EAD_Proj1a.Models
         {
             using (myDBEntities DB = new myDBEntities())
             {
+                ad.Password = Crypto.HashPassword(ad.Password);
                 DB.Admins.Add(ad);
                 DB.SaveChanges();
             }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using System.Web.Helpers;
 
 namespace EAD_Proj1a.Models
 {
@@ -12,11 +13,10 @@ namespace EAD_Proj1a.Models
             using (myDBEntities usersObj = new myDBEntities()) //wraps a usings which will dinf the queries from the entitiy framewrks and helps us wih some stuff
             {
                 var useracc = from UserTable in usersObj.Users
-                              where UserTable.Email.Equals(email)
-                              && UserTable.Password.Equals(pwd) //or just directly do usersObj.Users.Where....
+                              where UserTable.Email.Equals(email) //or just directly do usersObj.Users.Where....
                               select UserTable; //linq query cuz its easier
 
-                List<User> userList = useracc.ToList(); //pass it to list
+                List<User> userList = useracc.ToList().Where(x => Crypto.VerifyHashedPassword(x.Password, pwd)).ToList(); //pass it to list, keeping those whose stored hash matches the password
                 if (userList.Count() > 0) //we have some user
                 {
                     return userList.ElementAt(0);
@@ -29,6 +29,7 @@ namespace EAD_Proj1a.Models
         {
             using (myDBEntities usersObj = new myDBEntities()) //wraps a usings which will dinf the queries from the entitiy framewrks and helps us wih some stuff
             {
+                u.Password = Crypto.HashPassword(u.Password); //store only a salted hash of the password
                 usersObj.Users.Add(u); //add user value to it
                 usersObj.SaveChanges();
             }
@@ -120,10 +121,12 @@ namespace EAD_Proj1a.Models
                              where p.songID == id && p.userID == uId
                              select p;
                 List<PlayList> list = pQuery.ToList();
-                PlayList pl = list.ElementAt(0);
-
-                context.PlayLists.Remove(pl);
-                context.SaveChanges();
+                PlayList pl = list.ElementAtOrDefault(0);
+                if (pl != null)
+                {
+                    context.PlayLists.Remove(pl);
+                    context.SaveChanges();
+                }
             }
         }
         public bool checkUName(String uN)
