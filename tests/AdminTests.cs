@@ -43,11 +43,13 @@ namespace EAD_Proj1a.Tests
             await site.UploadSong(name, "other singer", "album", "artist");
             var songs = JsonDocument.Parse(await site.Get("/Admin/searchSong?UserName=" + name)).RootElement;
             Assert.Equal(2, songs.GetArrayLength());
+            var listed = await site.Get("/Admin/ViewSongs");
             foreach (var song in songs.EnumerateArray())
             {
-                Assert.Contains("<audio controls src=\"" + song.GetProperty("SongPath").GetString() + "\">", await site.Get("/Admin/ViewSongs"));
-                Assert.Equal(name + song.GetProperty("Singer").GetString() + "albumartist", await site.Get(song.GetProperty("SongPath").GetString()));
-                Assert.Equal(name + song.GetProperty("Singer").GetString() + "albumartist", await site.Get(song.GetProperty("ImagePath").GetString()));
+                var bytes = name + song.GetProperty("Singer").GetString() + "albumartist";
+                Assert.Contains("<audio controls src=\"" + song.GetProperty("SongPath").GetString() + "\">", listed);
+                Assert.Equal(bytes, await site.Get(song.GetProperty("SongPath").GetString()));
+                Assert.Equal(bytes, await site.Get(song.GetProperty("ImagePath").GetString()));
             }
             var page = Site.Form(new[] { "name", name }, (name + ".aspx", new byte[] { 7 }), (name + ".png", new byte[] { 7 }));
             Assert.Equal(HttpStatusCode.UnsupportedMediaType, (await site.Client.PostAsync("/Admin/adminUploadSongs", page)).StatusCode);

@@ -14,7 +14,6 @@ namespace EAD_Proj1a.Controllers
         private IAdmin iA;
         myDBEntities db = new myDBEntities();
         static readonly string[] songTypes = { ".mp3", ".wav", ".ogg", ".oga", ".m4a", ".aac", ".flac", ".opus", ".webm" };
-        static readonly string[] imageTypes = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" };
 
         public AdminController(IAdmin ia)
         {
@@ -106,7 +105,7 @@ namespace EAD_Proj1a.Controllers
             {
                 return RedirectToAction("AdminLogIn_SignUp");
             }
-            if (!songTypes.Contains(Path.GetExtension(Request.Files[0].FileName).ToLower()) || !imageTypes.Contains(Path.GetExtension(Request.Files[1].FileName).ToLower()))
+            if (!songTypes.Contains(Path.GetExtension(Request.Files[0].FileName).ToLower()) || !HomeController.imageTypes.Contains(Path.GetExtension(Request.Files[1].FileName).ToLower()))
             {
                 return new HttpStatusCodeResult(HttpStatusCode.UnsupportedMediaType);
             }

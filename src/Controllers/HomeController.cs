@@ -13,7 +13,7 @@ namespace EAD_Proj1a.Controllers
     {
         private IHome iH;
         myDBEntities db = new myDBEntities();
-        static readonly string[] imageTypes = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" };
+        internal static readonly string[] imageTypes = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" };
 
         public HomeController(IHome ih)
         {
