@@ -14,7 +14,7 @@ namespace EAD_Proj1a.Models
 
         //search function nd others
         List<Song> searchSongsI(String song);
-        List<Song> searchCriteria(String sngName, String albumName, String art, String singrName);
+        List<Song> searchCriteria(String sngName, String singrName, String albumName, String art);
         List<Song> viewListFuncI(User uIn);
         void addToPlayListI(PlayList p);
         void removeFromPlayListI(int id, int uId);
