@@ -147,15 +147,14 @@ namespace EAD_Proj1a.Controllers
             {
                 return new HttpStatusCodeResult(HttpStatusCode.Forbidden);
             }
-            String t2 = Request["tB1"];
-            User sL = iA.searchU(UserName);
-            if (sL == null)
+            User u1 = iA.searchU(UserName);
+            if (u1 == null)
             {
-                sL = new User();
-                sL.Id = 0;
+                u1 = new User();
+                u1.Id = 0;
             }
-            sL.Password = null;
-            return Json(sL, JsonRequestBehavior.AllowGet);
+            u1.Password = null;
+            return Json(u1, JsonRequestBehavior.AllowGet);
         }
 
         

@@ -102,14 +102,14 @@ namespace EAD_Proj1a.Models
             }
         }
 
-        public List<Song> searchS(String UserName)
+        public List<Song> searchS(String searchText)
         {
             using (myDBEntities DB = new myDBEntities())
             {
-                List<Song> pL = DB.Songs.Where(x => x.SongName.Equals(UserName) || x.Singer.Equals(UserName) || x.AlbumMovie.Equals(UserName) || x.Artist.Equals(UserName)).ToList();
-                if (pL.Count() > 0)
+                List<Song> sL = DB.Songs.Where(x => x.SongName.Equals(searchText) || x.Singer.Equals(searchText) || x.AlbumMovie.Equals(searchText) || x.Artist.Equals(searchText)).ToList();
+                if (sL.Count() > 0)
                 {
-                    return pL;
+                    return sL;
                 }
                 else
                 {

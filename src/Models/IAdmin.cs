@@ -13,7 +13,7 @@ namespace EAD_Proj1a.Models
         void uploadSongI(Song sg);
         bool checkUName(string uN);
         User searchU(String uN);
-        List<Song> searchS(String UserName);
+        List<Song> searchS(String searchText);
         
     }
 }
