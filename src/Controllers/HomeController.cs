@@ -112,20 +112,20 @@ namespace EAD_Proj1a.Controllers
             string em1 = Request["email"];
             string p1 = Request["password"];
 
-            HttpPostedFileBase hc = Request.Files[0];
-            string picName = Guid.NewGuid() + Path.GetExtension(hc.FileName);
+            HttpPostedFileBase picFile = Request.Files[0];
+            string picName = Guid.NewGuid() + Path.GetExtension(picFile.FileName);
             if (!imageTypes.Contains(Path.GetExtension(picName).ToLower()))
             {
                 return new HttpStatusCodeResult(HttpStatusCode.UnsupportedMediaType);
             }
-            hc.SaveAs(Server.MapPath("~/userProfilePics/" + picName));
-            String a1 = "/userProfilePics/" + picName;
+            picFile.SaveAs(Server.MapPath("~/userProfilePics/" + picName));
+            String picPath = "/userProfilePics/" + picName;
 
             User u = new User();
             u.Name = n1;
             u.Email = em1;
             u.Password = p1;
-            u.ProfilePic = a1;
+            u.ProfilePic = picPath;
             iH.userSignUpI(u);
             return RedirectToAction("../Home/LogIn_SignUp/"); 
         }
