@@ -11,26 +11,18 @@ namespace EAD_Proj1a.Models
     {
         public List<User> viewUsersI()
         {
-            List<User> uL = new List<User>();
-            uL = null;
             using (myDBEntities DB = new myDBEntities())
             {
-                List<User> sgL = DB.Users.Where(x => x.Id > 0).ToList();
-                uL = sgL;
+                return DB.Users.Where(x => x.Id > 0).ToList();
             }
-            return uL;
         }
 
         public List<Song> viewSongsI()
         {
-            List<Song> sL = new List<Song>();
-            sL = null;
             using (myDBEntities DB = new myDBEntities())
             {
-                List<Song> sgL = DB.Songs.Where(x => x.Id > 0).ToList();
-                sL = sgL;
+                return DB.Songs.Where(x => x.Id > 0).ToList();
             }
-            return sL;
         }
 
         public Admin adminSignInI(Admin ad)

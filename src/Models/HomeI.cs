@@ -38,24 +38,17 @@ namespace EAD_Proj1a.Models
 
         public List<Song> searchSongsI(String song)
         {
-            List<Song> songsList = new List<Song>(); //creating instance for list of songs
-            songsList = null; //make null at begining
-
             using (myDBEntities songsObj = new myDBEntities())
             {
                 var allSongs = from SongsTable in songsObj.Songs
                                where SongsTable.SongName.Contains(song)
                                select SongsTable; //linq query cuz its easier
-                songsList = allSongs.ToList();
+                return allSongs.ToList();
             }
-            return songsList;
         }
         
         public List<Song> searchCriteria(String sN, String sgr, String alb, String art)
         { 
-            List<Song> songsList = new List<Song>(); //creating instance for list of songs
-            songsList = null; //make null at begining
-            
             using (myDBEntities songsObj = new myDBEntities())
             {
                 var allSongs = from SongsTable in songsObj.Songs
@@ -64,9 +57,8 @@ namespace EAD_Proj1a.Models
                                && (SongsTable.AlbumMovie.Contains(alb) || alb == "000")
                                && (SongsTable.Artist.Contains(art) || art == "000")
                                select SongsTable; //linq query cuz its easier
-                songsList = allSongs.ToList();
+                return allSongs.ToList();
             }
-            return songsList;
         }
 
 
