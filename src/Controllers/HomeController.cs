@@ -113,11 +113,11 @@ namespace EAD_Proj1a.Controllers
             string p1 = Request["password"];
 
             HttpPostedFileBase picFile = Request.Files[0];
-            string picName = Guid.NewGuid() + Path.GetExtension(picFile.FileName);
-            if (!imageTypes.Contains(Path.GetExtension(picName).ToLower()))
+            if (!imageTypes.Contains(Path.GetExtension(picFile.FileName).ToLower()))
             {
                 return new HttpStatusCodeResult(HttpStatusCode.UnsupportedMediaType);
             }
+            string picName = Guid.NewGuid() + Path.GetExtension(picFile.FileName);
             picFile.SaveAs(Server.MapPath("~/userProfilePics/" + picName));
             String picPath = "/userProfilePics/" + picName;
 
